@@ -145,8 +145,8 @@ namespace Rule
             // result pages are queued. A non-numeric value throws FormatException.
             int iIndex = !String.IsNullOrEmpty(sIndex) ? Convert.ToInt32(sIndex) : 0;
 
-            // For iIndex = 5 this queues beginPage values 1 to 4.
-            for (int i = 1; i < iIndex; i++)
+            // For iIndex = 5 this queues beginPage values 1 to 5.
+            for (int i = 1; i <= iIndex; i++)
             {
                 etSearchInfo.lstSearchUrl.Add("http://m.1688.com/gongsi_search/-" + sWord + ".html?spm=a26g8.7662816.0.0.OCwq4B&sortType=pmSort&beginPage=" + i);
             }

@@ -80,6 +80,19 @@ namespace StandIn
             return lstCompany.FirstOrDefault(c => c.sId == sId);
         }
 
+        /// <summary>
+        /// One row a label and its value, in the layout sFormat gives.
+        /// </summary>
+        private static string Rows(string sFormat, string[,] arrLabel)
+        {
+            string sRows = "";
+            for (int i = 0; i < arrLabel.GetLength(0); i++)
+            {
+                sRows += string.Format(sFormat, arrLabel[i, 0], arrLabel[i, 1]);
+            }
+            return sRows;
+        }
+
         private static string Each(List<Company> lstCompany, Func<Company, string> render)
         {
             return string.Concat(lstCompany.Select(render));
@@ -108,13 +121,8 @@ namespace StandIn
             {
                 return NotFound();
             }
-            string sLabels = "";
-            string[,] arrLabel = { { "公司名称", company.sName }, { "地址", company.sAddress }, { "经营模式", company.sBusiness },
-                { "注册地", company.sCity }, { "员工人数", company.sStaff }, { "主营产品", company.sProduct }, { "成立日期", company.sFounded } };
-            for (int i = 0; i < arrLabel.GetLength(0); i++)
-            {
-                sLabels += "<p><em>" + arrLabel[i, 0] + "</em><span>" + arrLabel[i, 1] + "</span></p>";
-            }
+            string sLabels = Rows("<p><em>{0}</em><span>{1}</span></p>", new[,] { { "公司名称", company.sName }, { "地址", company.sAddress }, { "经营模式", company.sBusiness },
+                { "注册地", company.sCity }, { "员工人数", company.sStaff }, { "主营产品", company.sProduct }, { "成立日期", company.sFounded } });
             return Html(Encoding.UTF8, "<div id=\"scroller\"><div></div><div></div><div><ul><li><div><span>" + company.sLinkMan
                 + "</span></div></li></ul></div>" + sLabels + "<div class=\"archive-sheet-item phone\">" + company.sTel
                 + "</div><div class=\"archive-sheet-item phone\">" + company.sMobile + "</div></div>");
@@ -147,13 +155,8 @@ namespace StandIn
                     + company.sLinkMan + "</h3><a class=\"qq\" href=\"http://wpa.qq.com/msgrd?v=3&uin=" + company.sQQ + "&site=qq&menu=yes\">QQ</a></div><dl class=\"cardInfo\"><dt>电  话："
                     + company.sTel + "</dt><dd>手机：" + company.sMobile + "</dd><dd>传真：" + company.sFax + "</dd><dt class=\"area\">地址：" + company.sAddress + "</dt></dl></div>");
             }
-            string sRows = "";
-            string[,] arrLabel = { { "主营行业", company.sIndustry }, { "经营模式", company.sBusiness }, { "成立年份", company.sFounded },
-                { "注 册 地", company.sCity }, { "员工人数", company.sStaff }, { "厂房面积", company.sArea }, { "年营业额", company.sTurnover } };
-            for (int i = 0; i < arrLabel.GetLength(0); i++)
-            {
-                sRows += "<li><p>" + arrLabel[i, 0] + "</p><p>" + arrLabel[i, 1] + "</p></li>";
-            }
+            string sRows = Rows("<li><p>{0}</p><p>{1}</p></li>", new[,] { { "主营行业", company.sIndustry }, { "经营模式", company.sBusiness }, { "成立年份", company.sFounded },
+                { "注 册 地", company.sCity }, { "员工人数", company.sStaff }, { "厂房面积", company.sArea }, { "年营业额", company.sTurnover } });
             return Html(gb2312, "<div class=\"about\"><div class=\"cb\"><p>" + company.sProfile + "</p></div></div><div class=\"company_jj\"><ul class=\"tableType\">" + sRows + "</ul></div>");
         }
 
@@ -217,15 +220,10 @@ namespace StandIn
             {
                 return NotFound();
             }
-            string sRows = "";
-            string[,] arrLabel = { { "公司名称", company.sName }, { "国家/地区", "<h3>中国" + company.sCity + "</h3>" }, { "公司地址", company.sAddress },
+            string sRows = Rows("<tr><th>{0}︰</th><td>{1}</td></tr>", new[,] { { "公司名称", company.sName }, { "国家/地区", "<h3>中国" + company.sCity + "</h3>" }, { "公司地址", company.sAddress },
                 { "邮政编码", company.sZipCode }, { "电话", company.sTel }, { "传真", company.sFax }, { "联系人", company.sLinkMan + " (" + company.sPosition + ")" },
                 { "手机", company.sMobile }, { "主营行业", "<h3>" + company.sIndustry + "</h3>" }, { "经营性质", company.sBusiness },
-                { "成立年份", company.sFounded }, { "员工人数", company.sStaff } };
-            for (int i = 0; i < arrLabel.GetLength(0); i++)
-            {
-                sRows += "<tr><th>" + arrLabel[i, 0] + "︰</th><td>" + arrLabel[i, 1] + "</td></tr>";
-            }
+                { "成立年份", company.sFounded }, { "员工人数", company.sStaff } });
             return Html(Encoding.UTF8, "<div><div><h4>公司信息</h4></div><div class=\"cnt comInfoContainer\"><table class=\"comInfoTable\">" + sRows
                 + "</table></div></div><div class=\"cnt comPageDesc\">" + company.sProfile + "</div>");
         }
@@ -253,13 +251,8 @@ namespace StandIn
             if (sName.EndsWith("-companyinfo.html"))
             {
                 // One page serves both layouts: the description twice, and the table rows in the order the old layout counts them.
-                string sRows = "";
-                string[,] arrLabel = { { "主营产品", company.sProduct }, { "业务范围", company.sIndustry }, { "经营模式", company.sBusiness }, { "成立年份", company.sFounded },
-                    { "员工人数", company.sStaff }, { "年营业额", company.sTurnover }, { "厂房面积", company.sArea } };
-                for (int i = 0; i < arrLabel.GetLength(0); i++)
-                {
-                    sRows += "<tr><th>" + arrLabel[i, 0] + "</th><td>" + arrLabel[i, 1] + "</td></tr>";
-                }
+                string sRows = Rows("<tr><th>{0}</th><td>{1}</td></tr>", new[,] { { "主营产品", company.sProduct }, { "业务范围", company.sIndustry }, { "经营模式", company.sBusiness }, { "成立年份", company.sFounded },
+                    { "员工人数", company.sStaff }, { "年营业额", company.sTurnover }, { "厂房面积", company.sArea } });
                 return Html(gbk, "<div class=\"companyInf js-companyInf\">" + company.sProfile + "</div><div class=\"boxCont\"><p>" + company.sProfile + "</p><table>" + sRows + "</table></div>");
             }
             if (sName.EndsWith("-contact.html"))
@@ -268,13 +261,8 @@ namespace StandIn
                     + "</div><dl class=\"js-hidden4sem\"><dt>电话：</dt><dd><p>" + company.sTel + "</p></dd><dt>传真：</dt><dd>" + company.sFax + "</dd><dt>地址：</dt><dd>"
                     + company.sAddress + "</dd></dl>");
             }
-            string sShowroomRows = "";
-            string[,] arrShowroom = { { "公司名称", company.sName }, { "所在城市", company.sCity }, { "联系人", company.sLinkMan }, { "联系电话", company.sTel },
-                { "传真", company.sFax }, { "地址", company.sAddress }, { "邮编", company.sZipCode } };
-            for (int i = 0; i < arrShowroom.GetLength(0); i++)
-            {
-                sShowroomRows += "<tr><th>" + arrShowroom[i, 0] + "：</th><td>" + arrShowroom[i, 1] + "</td></tr>";
-            }
+            string sShowroomRows = Rows("<tr><th>{0}：</th><td>{1}</td></tr>", new[,] { { "公司名称", company.sName }, { "所在城市", company.sCity }, { "联系人", company.sLinkMan }, { "联系电话", company.sTel },
+                { "传真", company.sFax }, { "地址", company.sAddress }, { "邮编", company.sZipCode } });
             return Html(gbk, "<div class=\"top_nav\"><a href=\"http://cn.made-in-china.com/showroom/co" + company.sId + "\">首页</a></div><table>" + sShowroomRows + "</table>");
         }
 

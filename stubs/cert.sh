@@ -2,7 +2,7 @@
 # Stand-in for the six company-directory sites: makes a certificate authority and, signed by it, a
 # certificate for the sites reached over https, then makes the authority trusted on this machine
 # (Debian's ca-certificates-mono copies it into Mono's store). Run as root; running it again is harmless.
-# Each authority gets a name of its own: Mono's store keeps earlier ones, and two of one name break the chain.
+# Each authority gets a name and a file of its own, so that two checkouts on one machine keep both trusted.
 set -e
 cd "$(dirname "$0")"
 mkdir -p cert
@@ -14,7 +14,8 @@ if [ ! -f site.pfx ]; then
   openssl x509 -req -in site.csr -CA ca.crt -CAkey ca.key -CAcreateserial -days 825 -extfile site.ext -out site.crt 2>/dev/null
   openssl pkcs12 -export -inkey site.key -in site.crt -passout pass: -out site.pfx
 fi
-if ! cmp -s ca.crt /usr/local/share/ca-certificates/stand-in-sites.crt; then
-  cp ca.crt /usr/local/share/ca-certificates/stand-in-sites.crt
+trusted=/usr/local/share/ca-certificates/stand-in-sites-$(openssl x509 -in ca.crt -noout -hash).crt
+if [ ! -f "$trusted" ]; then
+  cp ca.crt "$trusted"
   update-ca-certificates >/dev/null
 fi

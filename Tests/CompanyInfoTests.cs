@@ -22,6 +22,8 @@ namespace Tests
             Assert.Equal("浙江省杭州市西湖区文三路12号", etCompany.sAddress);
             Assert.Equal("王建国", etCompany.sLinkMan);
             Assert.Equal("0571-88000707,13801010303", etCompany.sTel);
+            Assert.Equal("ISO9001", etCompany.sAuthenticationSystem);
+            Assert.Equal("91310000101杭州市市场监督管理局", etCompany.sRegeditInfo);
             Assert.Equal("http://m.1688.com/winport/101.html", etCompany.sWebSite);
         }
 

@@ -122,7 +122,8 @@ namespace StandIn
                 return NotFound();
             }
             string sLabels = Rows("<p><em>{0}</em><span>{1}</span></p>", new[,] { { "公司名称", company.sName }, { "地址", company.sAddress }, { "经营模式", company.sBusiness },
-                { "注册地", company.sCity }, { "员工人数", company.sStaff }, { "主营产品", company.sProduct }, { "成立日期", company.sFounded } });
+                { "注册地", company.sCity }, { "员工人数", company.sStaff }, { "主营产品", company.sProduct }, { "成立日期", company.sFounded }, { "质量认证", "ISO9001" },
+                { "注册号", "91" + company.sZipCode + company.sId }, { "登记机关", company.sCity + "市市场监督管理局" } });
             return Html(Encoding.UTF8, "<div id=\"scroller\"><div></div><div></div><div><ul><li><div><span>" + company.sLinkMan
                 + "</span></div></li></ul></div>" + sLabels + "<div class=\"archive-sheet-item phone\">" + company.sTel
                 + "</div><div class=\"archive-sheet-item phone\">" + company.sMobile + "</div></div>");

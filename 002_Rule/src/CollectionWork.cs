@@ -176,7 +176,8 @@ namespace Rule
             etCompanyInfo.sCompanyCreateTime = Main_GetElementDataToString(myNode, "//em[contains(text(),'成立日期')]/following-sibling::span[1]");
             etCompanyInfo.sRegeditInfo = Main_GetElementDataToString(myNode, "//em[contains(text(),'注册号')]/following-sibling::span[1]");
             etCompanyInfo.sCompanyType = Main_GetElementDataToString(myNode, "//em[contains(text(),'企业类型')]/following-sibling::span[1]");
-            etCompanyInfo.sAuthenticationSystem = Main_GetElementDataToString(myNode, "//em[contains(text(),'登记机关')]/following-sibling::span[1]");
+            // The registration authority has no field of its own, so it follows the registration number.
+            etCompanyInfo.sRegeditInfo += Main_GetElementDataToString(myNode, "//em[contains(text(),'登记机关')]/following-sibling::span[1]");
             // Reverses the rewrite made above, so the stored web site is the shop's home page
             // rather than its profile page.
             etCompanyInfo.sWebSite = etCompanyInfo.sCompanyUrl.Replace("winport/company/", "winport/");

@@ -205,12 +205,17 @@ namespace StandIn
 
         /// <summary>
         /// cn.diytrade.com, UTF-8, 30 a page; search pages are https, company pages site-relative.
+        /// A product search (qc=prd) lists the companies' products, not the companies.
         /// </summary>
         private Reply Diytrade(string sPath, NameValueCollection query)
         {
             if (sPath.StartsWith("/china/suppliers/0-s-c-") && sPath.EndsWith("/Search.html"))
             {
                 List<Company> lstFound = Company.Search(lstCompany, query["qs"]);
+                if (query["qc"] == "prd")
+                {
+                    return Html(Encoding.UTF8, "<ul class=\"prodItems\">" + Each(lstFound, c => "<li><h3>" + c.sProduct + "</h3></li>") + "</ul>");
+                }
                 return Html(Encoding.UTF8, "<div class=\"statusBox md ui-helper-clearfix\"><span>找到<b>" + lstFound.Count + "</b>家公司</span></div><ul class=\"comItems\">"
                     + Each(Company.Page(lstFound, int.Parse(sPath.Substring(23, sPath.Length - 35)), 30),
                     c => "<li><div><h3><a href=\"/china/cs/" + c.sId + "/main.html\">" + c.sName + "</a></h3></div></li>") + "</ul>");

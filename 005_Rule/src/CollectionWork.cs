@@ -60,8 +60,11 @@ namespace Rule
         {
             HtmlAgilityPack.HtmlNode htmlNode = Main_GetWebFileToHtmlNode(sSearchUrl.sSearchUrl, Encoding.UTF8);
             HtmlAgilityPack.HtmlNodeCollection htmlNodeCollection = htmlNode.SelectNodes("//ul[@class='comItems']/li/div/h3/a");
-            // When the result page has no matching links, the selection is null and reading Count
-            // throws.
+            // SelectNodes returns null, not an empty collection, when the page has no company links.
+            if (htmlNodeCollection == null)
+            {
+                return;
+            }
             for (int i = 0; i < htmlNodeCollection.Count; i++)
             {
                 HtmlAgilityPack.HtmlNode htmlNode2 = htmlNodeCollection[i];
@@ -95,7 +98,7 @@ namespace Rule
             for (int i = 0; i < num2; i++)
             {
                 // Result pages are numbered from 1 in the path, so index i maps to page i + 1.
-                etSearchInfo.lstSearchUrl.Add("https://cn.diytrade.com/china/suppliers/0-s-c-" + (i + 1) + "/Search.html?qs=" + Main_UrlEncoding(etSearchInfo.etPlanBase.etKeyWord.sKeyWord) + "&qc=prd");
+                etSearchInfo.lstSearchUrl.Add("https://cn.diytrade.com/china/suppliers/0-s-c-" + (i + 1) + "/Search.html?qs=" + Main_UrlEncoding(etSearchInfo.etPlanBase.etKeyWord.sKeyWord) + "&qc=comp");
             }
         }
 

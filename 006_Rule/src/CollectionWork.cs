@@ -89,8 +89,12 @@ namespace Rule
 
             HtmlNode htNode = Main_GetWebFileToHtmlNode(etSearchPlan.sSearchUrl, Encoding.GetEncoding("gbk"));
             // Each match is the company link anchor of one result row; if none match, SelectNodes
-            // returns null and the loop throws on Count.
+            // returns null and no company is added.
             HtmlNodeCollection classNodes = htNode.SelectNodes("//ul[@class='co-lst']/li/div[1]/label/a");
+            if (classNodes == null)
+            {
+                return;
+            }
             for (int iClassIndex = 0; iClassIndex < classNodes.Count; iClassIndex++)
             {
 

@@ -41,6 +41,7 @@ namespace Tests
             Assert.Equal("801313", etCompany.sQQ);
             Assert.Equal("专业从事电子元器件、传感器的研发与销售。", etCompany.sCompanyInfo);
             Assert.Equal("电子", etCompany.sIndustry);
+            Assert.Equal("电子元器件,传感器", etCompany.sProduct);
             Assert.Equal("杭州", etCompany.sRegeditCity);
         }
 

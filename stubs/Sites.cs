@@ -156,7 +156,7 @@ namespace StandIn
                     + company.sLinkMan + "</h3><a class=\"qq\" href=\"http://wpa.qq.com/msgrd?v=3&uin=" + company.sQQ + "&site=qq&menu=yes\">QQ</a></div><dl class=\"cardInfo\"><dt>电  话："
                     + company.sTel + "</dt><dd>手机：" + company.sMobile + "</dd><dd>传真：" + company.sFax + "</dd><dt class=\"area\">地址：" + company.sAddress + "</dt></dl></div>");
             }
-            string sRows = Rows("<li><p>{0}</p><p>{1}</p></li>", new[,] { { "主营行业", company.sIndustry }, { "经营模式", company.sBusiness }, { "成立年份", company.sFounded },
+            string sRows = Rows("<li><p>{0}</p><p>{1}</p></li>", new[,] { { "主营行业", company.sIndustry }, { "主营产品", company.sProduct }, { "经营模式", company.sBusiness }, { "成立年份", company.sFounded },
                 { "注 册 地", company.sCity }, { "员工人数", company.sStaff }, { "厂房面积", company.sArea }, { "年营业额", company.sTurnover } });
             return Html(gb2312, "<div class=\"about\"><div class=\"cb\"><p>" + company.sProfile + "</p></div></div><div class=\"company_jj\"><ul class=\"tableType\">" + sRows + "</ul></div>");
         }

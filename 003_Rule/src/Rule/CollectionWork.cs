@@ -146,7 +146,7 @@ namespace Rule {
 			// Each profile field is the first paragraph after the one holding its label.
 			etCompanyInfo.sIndustry = base.Main_GetElementDataToString(indexHtmlNode, "//div[@class='company_jj']/ul[@class='tableType']/li/p[contains(text(),'主营行业')]/following::p[1]");
 			etCompanyInfo.sCompanyType = base.Main_GetElementDataToString(indexHtmlNode, "//div[@class='company_jj']/ul[@class='tableType']/li/p[contains(text(),'企业类型')]/following::p[1]");
-			etCompanyInfo.sProduct = base.Main_GetElementDataToString(indexHtmlNode, "//div[@class='company_jj']/ul[@class='tableType']/li/p[contains(text(),'主营行业')]/following::p[1]");
+			etCompanyInfo.sProduct = base.Main_GetElementDataToString(indexHtmlNode, "//div[@class='company_jj']/ul[@class='tableType']/li/p[contains(text(),'主营产品')]/following::p[1]");
 			etCompanyInfo.sBusiness = base.Main_GetElementDataToString(indexHtmlNode, "//div[@class='company_jj']/ul[@class='tableType']/li/p[contains(text(),'经营模式')]/following::p[1]");
 			etCompanyInfo.sCompanyCreateTime = base.Main_GetElementDataToString(indexHtmlNode, "//div[@class='company_jj']/ul[@class='tableType']/li/p[contains(text(),'成立年份')]/following::p[1]");
 			etCompanyInfo.sRegeditCity = base.Main_GetElementDataToString(indexHtmlNode, "//div[@class='company_jj']/ul[@class='tableType']/li/p[contains(text(),'注 册 地')]/following::p[1]");

@@ -117,7 +117,7 @@ namespace Rule
         {
             // The keyword is trimmed before encoding and percent-encoded as GBK, because the site
             // pages are read as GBK throughout.
-            string sKeyWord = Main_UrlEncoding(etSearchInfo.etPlanBase.etKeyWord.sKeyWord.Trim(), Encoding.GetEncoding("gbk"));
+            string sKeyWord = Main_UrlEncoding((etSearchInfo.etPlanBase.etKeyWord.sKeyWord ?? "").Trim(), Encoding.GetEncoding("gbk"));
 
             // An empty keyword adds no search URLs at all, so the list stays as the caller passed
             // it.

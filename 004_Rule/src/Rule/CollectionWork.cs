@@ -61,7 +61,7 @@ namespace Rule
             Rule_GetTaskUrlArray(etSearchPlan);
 
           CompanyInfoEntity etCompanyInfo = new CompanyInfoEntity("");
-          etCompanyInfo.sCompanyUrl = "/search/companyItem?srcid=671615&amp;code=d5bd1aaa18175ba0835ae4b7be6d4ed5&amp;timestamp=1479802158408&amp;word=%BF%C6%BC%BC";
+          etCompanyInfo.sCompanyUrl = "http://s.co188.com/search/companyItem?srcid=671615&amp;code=d5bd1aaa18175ba0835ae4b7be6d4ed5&amp;timestamp=1479802158408&amp;word=%BF%C6%BC%BC";
           Rule_GetCompanyInfoEntity(etCompanyInfo);
             # endregion
         }
@@ -87,7 +87,7 @@ namespace Rule
         {
 
             //测试关键词不能为空
-            String sKeyWord = etSearchInfo.etPlanBase.etKeyWord.sKeyWord.Trim();
+            String sKeyWord = (etSearchInfo.etPlanBase.etKeyWord.sKeyWord ?? "").Trim();
             if (sKeyWord == null || sKeyWord.Trim() == "") return;
             HtmlNode aNode;
             // The keyword is URL-encoded in GB2312 to match the site's encoding. This first

@@ -90,20 +90,19 @@ namespace Rule
             HtmlNode htNode = Main_GetWebFileToHtmlNode(etSearchPlan.sSearchUrl, Encoding.GetEncoding("gbk"));
             // Each match is the company link anchor of one result row; if none match, SelectNodes
             // returns null and no company is added.
-            HtmlNodeCollection classNodes = htNode.SelectNodes("//ul[@class='co-lst']/li/div[1]/label/a");
-            if (classNodes == null)
+            HtmlNodeCollection companyNodes = htNode.SelectNodes("//ul[@class='co-lst']/li/div[1]/label/a");
+            if (companyNodes == null)
             {
                 return;
             }
-            for (int iClassIndex = 0; iClassIndex < classNodes.Count; iClassIndex++)
+            for (int iCompanyIndex = 0; iCompanyIndex < companyNodes.Count; iCompanyIndex++)
             {
 
 
-                HtmlNode node = classNodes[iClassIndex];
+                HtmlNode node = companyNodes[iCompanyIndex];
                 // The href is stored as written; an anchor without href throws here. Relative
                 // links are not resolved.
-                string sClassName = node.Attributes["href"].Value;
-                etSearchPlan.lstCompanyUrl.Add(sClassName);
+                etSearchPlan.lstCompanyUrl.Add(node.Attributes["href"].Value);
             }
 
         }
@@ -135,7 +134,7 @@ namespace Rule
 
             // Pages of 30 each, matching size=30 in the URL: 61 hits gives Ceiling(61/30) = 3
             // pages; 0 hits gives 0 pages and no URLs.
-            count = Convert.ToInt32(Math.Ceiling(count / (double)30));
+            count = Convert.ToInt32(Math.Ceiling(count / 30));
 
             for (int iPageIndex = 0; iPageIndex < count; iPageIndex++)
             {

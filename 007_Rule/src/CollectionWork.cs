@@ -80,23 +80,23 @@ namespace Rule
         {
 
             HtmlNode html = Main_GetWebFileToHtmlNode(etSearchPlan.sSearchUrl, Encoding.UTF8);
-            HtmlNodeCollection tableNodes = null;
+            HtmlNodeCollection companyNodes = null;
             // Both markers must be present to treat the page as a result list. Otherwise no
             // company URLs are added.
             if (html.InnerHtml.Contains("index-main") && html.InnerHtml.Contains("index-left"))
             {
-                tableNodes = html.SelectNodes("//li[@class='list-list']/div/div/h2/a");
+                companyNodes = html.SelectNodes("//li[@class='list-list']/div/div/h2/a");
             }
             else
             {
                 return;
             }
 
-            if (tableNodes != null)
+            if (companyNodes != null)
             {
-                for (int index = 0; index < tableNodes.Count; index++)
+                for (int index = 0; index < companyNodes.Count; index++)
                 {
-                    HtmlNode theNode = tableNodes[index];
+                    HtmlNode theNode = companyNodes[index];
                     string sUrl = theNode.Attributes["href"].Value;
                     if (sUrl.Contains("http://") || sUrl.Contains("https://"))
                     {
@@ -118,8 +118,8 @@ namespace Rule
         /// <param name="etSearchInfo">查找条件类</param>
         public void Rule_GetSearchUrlArray(SearchInfoEntity etSearchInfo)
         {
-            string sSerachUrlBase = "http://www.soqi.com/zhi?wd=" + Main_UrlEncoding(etSearchInfo.etPlanBase.etKeyWord.sKeyWord, Encoding.UTF8);
-            HtmlNode html = Main_GetWebFileToHtmlNode(sSerachUrlBase, Encoding.UTF8);
+            string sSearchUrlBase = "http://www.soqi.com/zhi?wd=" + Main_UrlEncoding(etSearchInfo.etPlanBase.etKeyWord.sKeyWord, Encoding.UTF8);
+            HtmlNode html = Main_GetWebFileToHtmlNode(sSearchUrlBase, Encoding.UTF8);
             int pageNum = 0;
             if (html.InnerHtml.Contains("index-main") && html.InnerHtml.Contains("index-left"))
             {
@@ -130,13 +130,11 @@ namespace Rule
                 string[] strTotalPages = Main_GetElementDataToString(html, "//a[contains(text(),'尾页')]", "href").Split(new char[] { '=' });
                 if (strTotalPages.Length == 2)
                 {
-                    int iTotalPageNum1 = TryInt32(strTotalPages[1]);
-                    pageNum = iTotalPageNum1;
+                    pageNum = TryInt32(strTotalPages[1]);
                 }
                 else if (strTotalPages.Length == 3)
                 {
-                    int iTotalPageNum2 = TryInt32(strTotalPages[2]);
-                    pageNum = iTotalPageNum2;
+                    pageNum = TryInt32(strTotalPages[2]);
                 }
 
                 // Pages run from 1 up to and including pageNum. A pageNum of 0 adds nothing.
@@ -149,7 +147,7 @@ namespace Rule
                 string sAllUrl = "";
                 // HttpWebRequest follows redirects by default, so ResponseUri is the final address
                 // the keyword search lands on, not the search URL itself.
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(sSerachUrlBase));
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(sSearchUrlBase));
                 using (WebResponse response = request.GetResponse())
                 {
                     sResponseUrl = response.ResponseUri.ToString();
@@ -167,8 +165,7 @@ namespace Rule
                     // TryInt32 gives 0 and no pages are added.
                     if (strAllPages.Length >= 2)
                     {
-                        int iAllPageNum = TryInt32(strAllPages[1]);
-                        pageNum = iAllPageNum;
+                        pageNum = TryInt32(strAllPages[1]);
                     }
                 }
 

@@ -94,16 +94,16 @@ namespace Rule
             // request only reads the total hit count.
             aNode = Main_GetWebFileToHtmlNode(@"http://s.co188.com/search/company?keyword=" + Main_UrlEncoding(sKeyWord, Encoding.GetEncoding("GB2312")), Encoding.GetEncoding("GB2312"));
             //搜索计划
-            String sPageCount = Main_GetElementTextToString(aNode, "//div[@class='msearch_hits']");
+            String sRecordCount = Main_GetElementTextToString(aNode, "//div[@class='msearch_hits']");
 
             //获取关键词记录条数              
-            int iIntPageCount = Convert.ToInt32(Main_CutText(sPageCount, "到", "个"));
+            int iRecordCount = Convert.ToInt32(Main_CutText(sRecordCount, "到", "个"));
 
             //计算关键词记录页数，每页二十条
-            int iPageCount = iIntPageCount / 20;
+            int iPageCount = iRecordCount / 20;
             // Rounds up to whole pages of 20. For example, 45 hits give 2 full pages plus a
             // remainder of 5, so 3 pages.
-            int iPageMod = iIntPageCount % 20;
+            int iPageMod = iRecordCount % 20;
             if (iPageMod > 0)
             {
                 iPageCount++;
@@ -140,20 +140,20 @@ namespace Rule
                 // These cuts run in order on the result of the one before: keep the first of
                 // several numbers split by '、', then drop anything from a full-width bracket, then
                 // anything after a slash.
-                string[] stelm = etCompanyInfo.sTel.Split('、');
-                if (stelm.Length >= 2)
+                string[] anTelList = etCompanyInfo.sTel.Split('、');
+                if (anTelList.Length >= 2)
                 {
-                    etCompanyInfo.sTel = stelm[0];
+                    etCompanyInfo.sTel = anTelList[0];
                 }
-               string[] stelmm = etCompanyInfo.sTel.Split('（');
-                 if (stelmm.Length >= 2)
+               string[] anTelBracket = etCompanyInfo.sTel.Split('（');
+                 if (anTelBracket.Length >= 2)
                 {
-                    etCompanyInfo.sTel = stelmm[0];
+                    etCompanyInfo.sTel = anTelBracket[0];
                 }
-                 string[] stelmmm = etCompanyInfo.sTel.Split('/');
-                 if (stelmmm.Length >= 2)
+                 string[] anTelSlash = etCompanyInfo.sTel.Split('/');
+                 if (anTelSlash.Length >= 2)
                 {
-                    etCompanyInfo.sTel = stelmmm[0];
+                    etCompanyInfo.sTel = anTelSlash[0];
                 }
 
                  // A number with three or more dash parts keeps only the first two, joined without

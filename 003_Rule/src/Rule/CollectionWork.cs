@@ -156,7 +156,7 @@ namespace Rule {
 			etCompanyInfo.sAnnualTurnover = base.Main_GetElementDataToString(indexHtmlNode, "//div[@class='company_jj']/ul[@class='tableType']/li/p[contains(text(),'年营业额')]/following::p[1]");
 			String sRegisterCount = base.Main_GetElementDataToString(indexHtmlNode, "//div[@class='company_jj']/ul[@class='tableType']/li/p[contains(text(),'注册资本')]/following::p[1]");
 			String sInCount = base.Main_GetElementDataToString(indexHtmlNode, "//div[@class='company_jj']/ul[@class='tableType']/li/p[contains(text(),'年进口额')]/following::p[1]");
-			String sMaincitycity = base.Main_GetElementDataToString(indexHtmlNode, "//div[@class='company_jj']/ul[@class='tableType']/li/p[contains(text(),'主要市场')]/following::p[1]");
+			String sMainMarket = base.Main_GetElementDataToString(indexHtmlNode, "//div[@class='company_jj']/ul[@class='tableType']/li/p[contains(text(),'主要市场')]/following::p[1]");
 		}
 
 	}
